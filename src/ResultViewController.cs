@@ -320,7 +320,7 @@ public class ResultViewController : MonoBehaviour {
                 break;
 
             case STATE.SHOW_HEART_LOOP:
-                if (!m_RankObject.IsFinished()) {
+                if (!m_HeartObject1.IsFinished() || !m_HeartObject2.IsFinished()) {
                     break;
                 }
                 ChangeState(STATE.SAVE_SCREEN_SHOT_INIT);

@@ -44,10 +44,10 @@ public class ScoreViewController : MonoBehaviour
         
         m_ShowScore += Random.Range(0, add);
 
-        // Overshooting is the only way the count lands on the target, and only at that moment are
+        // Reaching or overshooting the target lands the count on it, and only at that moment are
         // achievements, best scores and the new-record flag updated. That means these run again
         // after every later score gain catches up.
-        if(m_ShowScore > m_CurrentScore)
+        if(m_ShowScore >= m_CurrentScore)
         {
             m_ShowScore = m_CurrentScore;
 

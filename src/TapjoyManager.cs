@@ -148,7 +148,7 @@ public class TapjoyManager : Singleton<TapjoyManager>
     }
 
     public void Tracking(string category, string name, string param1, string param2,
-                         string valueName1, int value1, string valueName2 = null, int value2 = 0,
+                         string valueName1, int value1 = 0, string valueName2 = null, int value2 = 0,
                          string valueName3 = null, long value3 = 0)
     {
         if (Tapjoy.IsConnected == false)

@@ -34,6 +34,8 @@ public class TouchManager : Singleton<TouchManager>, IPointerDownHandler, IPoint
 
 	private STATE m_State;
 
+	private const float TAP_DISTANCE = 30f;
+
 	private System.Collections.Stack
 		m_EventStack = new System.Collections.Stack ();
 
@@ -86,9 +88,20 @@ public class TouchManager : Singleton<TouchManager>, IPointerDownHandler, IPoint
 
 	public void OnPointerDown (PointerEventData eventData)
 	{
+		m_TouchStartPosition = eventData.position;
 	}
 
 	public void OnPointerUp (PointerEventData eventData)
 	{
+		m_TouchEndPosition = eventData.position;
+		Vector2 move = m_TouchEndPosition - m_TouchStartPosition;
+		if (move.magnitude < TAP_DISTANCE) {
+			m_State = STATE.TAP;
+		} else if (Mathf.Abs (move.x) > Mathf.Abs (move.y)) {
+			m_State = move.x > 0f ? STATE.SLIDE_RIGHT : STATE.SLIDE_LEFT;
+		} else {
+			m_State = move.y > 0f ? STATE.SLIDE_UP : STATE.SLIDE_DOWN;
+		}
+		CallbackState ();
 	}
 }
