@@ -18,15 +18,12 @@ public class ItemBuyDialog : MonoBehaviour {
 	private bool m_IsFree;
 
 	/// <summary>
-	/// 全アイテムを選択した有料の状態に戻す
+	/// 何も選択していない有料の状態に戻す
 	/// </summary>
 	public void Init(Action okCallback, Action cancelCallback) {
 		m_CallbackOk = okCallback;
 		m_CallbackCancel = cancelCallback;
-		m_IsFree = false;
-		for(int i = 0; i < ITEM_IDS.Length; i++) {
-			m_IsSelected[i] = true;
-		}
+		SelectAll(false);
 	}
 
 	public void Show() {
@@ -38,8 +35,18 @@ public class ItemBuyDialog : MonoBehaviour {
 		m_Dialog.Show(null);
 	}
 
+	/// <summary>
+	/// 全アイテムを無料で選択する
+	/// </summary>
 	public void AllSetFree() {
-		m_IsFree = true;
+		SelectAll(true);
+	}
+
+	private void SelectAll(bool isFree) {
+		m_IsFree = isFree;
+		for(int i = 0; i < ITEM_IDS.Length; i++) {
+			m_IsSelected[i] = isFree;
+		}
 	}
 
 	/// <summary>

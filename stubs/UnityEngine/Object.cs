@@ -118,6 +118,7 @@ namespace UnityEngine
 
 		internal override void DestroyNow() {
 			if (m_Destroyed) { return; }
+			SetActive(false); // OnDisable, as Unity calls it on a destroyed object
 			m_Destroyed = true;
 			foreach (Transform child in m_Transform.m_Children.ToArray()) { child.gameObject.DestroyNow(); }
 			foreach (Component c in m_Components.ToArray()) { c.DestroyNow(); }
