@@ -108,6 +108,6 @@ public sealed class Play
 	{
 		Get<GimicSelectViewController>().OnClickMenu();
 		Get<PauseDialog>().OnClickQuit();
-		Until(() => State(Get<ResultViewController>()) == "FINISH");
+		Until(() => Get<ResultViewController>().IsShow() && State(Get<ResultViewController>()) == "FINISH");
 	}
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
 			Debug.Log("Play " + clip.name);
 		}
 
-		public void Stop() { isPlaying = false; }
+		public void Stop() { isPlaying = false; time = 0f; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { Debug.Log("PlayOneShot " + clip.name); }
 	}
 
