@@ -97,6 +97,16 @@ public class RuleTests
 
 	// ---------------------------------------------------------------- score and result
 
+	[Fact]
+	public void ScoreRollLandingExactlyOnTheTargetRecordsIt()
+	{
+		new Play().StartGame();
+		UnityEngine.Random.InitState(35); // the first roll of 0..99 is 1: exactly the target
+		Play.Get<ScoreViewController>().UpdateScore(1);
+		Play.Frames(2);
+		Assert.Equal(1, Sys.GetUserRecordData().MaxScore);
+	}
+
 	[Theory]
 	[InlineData(0, 0, 1, 0, true)]     // exactly the cap of one stage
 	[InlineData(0, 0, 1, 1, false)]    // one over the cap
@@ -219,6 +229,17 @@ public class RuleTests
 		Play.QuitToResult();
 		Assert.Equal(plays, Sys.GetUserRecordData().TotalPlayCount);
 		Assert.Equal(shown, Play.Get<ReviewDialogViewController>().gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ResultHeartsHavePoppedBeforeTheScreenshot()
+	{
+		new Play().StartGame();
+		for (int i = 0; i < 6; i++) { Sys.GetGameRecordData().AddAllySpawnCount(); }
+		Play.Get<GimicSelectViewController>().OnClickMenu();
+		Play.Get<PauseDialog>().OnClickQuit();
+		Play.Until(() => Sys.GetScreenShotFileName() != null);
+		Assert.All(UnityEngine.Object.FindObjectsOfType<ResultHeartObject>(), heart => Assert.True(heart.IsFinished()));
 	}
 
 	// ---------------------------------------------------------------- home: tutorial offer, interstitials

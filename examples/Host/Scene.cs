@@ -44,11 +44,6 @@ namespace Host
 			return scene;
 		}
 
-		public static T Find<T>() where T : UnityEngine.Object
-		{
-			return UnityEngine.Object.FindObjectOfType<T>();
-		}
-
 		static bool IsSingletonWithFields(Type type)
 		{
 			if (type.IsAbstract || type.BaseType == null || !type.BaseType.IsGenericType || type.BaseType.GetGenericTypeDefinition() != typeof(Singleton<>))
