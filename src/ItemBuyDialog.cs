@@ -65,6 +65,8 @@ public class ItemBuyDialog : MonoBehaviour {
 	public void OnClickItem(int gimicId) {
 		int index = Array.IndexOf(ITEM_IDS, gimicId);
 		m_IsSelected[index] = !m_IsSelected[index];
+		// 宝石が足りない選択はしない (外すのはいつでもできる)
+		if(GetTotalPrice() > Singleton<GameSystem>.Instance.GetJewel()) { m_IsSelected[index] = false; }
 		UpdateText();
 	}
 

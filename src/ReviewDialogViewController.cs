@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class ReviewDialogViewController : MonoBehaviour {
 	// ストアのアプリページ (placeholder address)
-	private const string STORE_URL = "https://store.example.com/apps/trapdagang";
+	private const string STORE_URL = "https://store.example.com/apps/com.example.games.hsg";
 
 	[SerializeField]
 	private DialogComponent m_Dialog;

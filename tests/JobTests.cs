@@ -81,16 +81,17 @@ public class JobTests
 		new Play();
 		// From the fourth play on the items are paid for.
 		Game.GetUserRecordData().TotalPlayCount = 3;
-		Game.GetUserData().Jewel = 20;
+		Game.GetUserData().Jewel = 2;
 		WaitTitle();
 		Play.Get<TopButtonViewController>().OnClickStart();
 		var buy = Play.Get<ItemBuyDialog>();
 		Play.Until(() => buy.IsShow());
 		buy.OnClickItem(101);
+		// Ladder (1) and banana (3) would cost more than the 2 jewels: banana is refused.
 		buy.OnClickItem(104);
 		buy.OnClickOk();
 		WaitPlay();
-		Assert.Equal(20 - MasterData.Gimics.Get(101).price - MasterData.Gimics.Get(104).price, Game.GetJewel());
+		Assert.Equal(1, Game.GetJewel());
 
 		UnityPlayer.Focus(false);
 		var pause = Play.Get<PauseDialog>();
