@@ -67,8 +67,8 @@ public class AdmobManager : Singleton<AdmobManager>
             return true;
         }
 
-        // A closed or failed interstitial is destroyed before a new one is created in its place.
-        if (m_IsCloseInterstitial == true)
+        // Any earlier interstitial is destroyed before a new one is created in its place.
+        if (m_Interstitial != null)
         {
             m_Interstitial.Destroy();
         }
@@ -102,7 +102,7 @@ public class AdmobManager : Singleton<AdmobManager>
             return;
         }
 
-        if (m_IsCloseInterstitial == true)
+        if (m_Interstitial != null)
         {
             m_Interstitial.Destroy();
         }

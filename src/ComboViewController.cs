@@ -44,10 +44,11 @@ public class ComboViewController : MonoBehaviour
                 bool isComboPlay = m_ComboCount >= 2 ? true : false;
                 if (isComboPlay == true)
                 {
-                    // In the tutorial the method returns before resetting, so the count is kept
-                    // and this check repeats every frame.
+                    // In the tutorial the combo ends without being recorded.
                     if (Singleton<GameSystem>.Instance.IsTutorial == true)
                     {
+                        m_ElapseTime = 0.0f;
+                        m_ComboCount = 0;
                         return;
                     }
 

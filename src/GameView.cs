@@ -136,6 +136,7 @@ public class GameView : MonoBehaviour {
 				Singleton<ViewControllerManager>.Instance.MapViewController.LoadMapData(m_IsNewStart);
 				Singleton<ViewControllerManager>.Instance.MapBackGroundViewController.LoadMapBackground();
 
+				m_Time = 0f;
 				ChangeState(STATE.LOAD_MAP_LOOP);
 			}
 			break;

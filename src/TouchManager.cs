@@ -58,6 +58,7 @@ public class TouchManager : Singleton<TouchManager>, IPointerDownHandler, IPoint
 	public void ClearCallback ()
 	{
 		m_EventStack.Clear ();
+		m_TouchEventCallback = null;
 	}
 
 	public void PushCallback (System.Action<STATE> touchEventCallback)
@@ -78,6 +79,8 @@ public class TouchManager : Singleton<TouchManager>, IPointerDownHandler, IPoint
 			// case CallbackState skips the call.
 			m_TouchEventCallback =
 				m_EventStack.Peek () as System.Action<STATE>;
+		} else {
+			m_TouchEventCallback = null;
 		}
 		Debug.Log ("Pop : " + m_EventStack.Count);
 	}

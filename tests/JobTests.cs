@@ -347,6 +347,14 @@ public class JobTests
 		Swipe(touch, 100f, 100f, 110f, 400f);
 		Swipe(touch, 400f, 100f, 100f, 120f);
 		Assert.Equal(new[] { TouchManager.STATE.TAP, TouchManager.STATE.SLIDE_UP, TouchManager.STATE.SLIDE_LEFT }, got);
+		// A popped or cleared listener hears no more touches.
+		touch.PopCallback();
+		Swipe(touch, 100f, 100f, 105f, 110f);
+		Assert.Equal(3, got.Count);
+		touch.PushCallback(state => got.Add(state));
+		touch.ClearCallback();
+		Swipe(touch, 100f, 100f, 105f, 110f);
+		Assert.Equal(3, got.Count);
 	}
 
 	static void Swipe(TouchManager touch, float x0, float y0, float x1, float y1)
