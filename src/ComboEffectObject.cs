@@ -67,7 +67,7 @@ public class ComboEffectObject : MonoBehaviour
                 // The angle sweeps 0 to 720 degrees, so the sine swings twice and the scale pulses
                 // between 1.0 and 1.1, dipping below 1 on negative halves.
                 float lerp = Util.Lerp.Linear(m_EffectRatio, 0, 360.0f) * 2.0f;
-                float finalLerp = Mathf.Sin(0.017453292f * lerp);
+                float finalLerp = Mathf.Sin(Mathf.Deg2Rad * lerp);
 
                 m_ThisTransform.localScale = Util.Lerp.Linear(finalLerp, Vector3.one, Vector3.one * 1.1f);
 

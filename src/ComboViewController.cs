@@ -41,7 +41,7 @@ public class ComboViewController : MonoBehaviour
             // timer.
             if (m_ElapseTime >= m_ComboDuration)
             {
-                bool isComboPlay = m_ComboCount >= 2 ? true : false;
+                bool isComboPlay = m_ComboCount >= 2;
                 if (isComboPlay == true)
                 {
                     // In the tutorial the combo ends without being recorded.

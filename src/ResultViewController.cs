@@ -357,7 +357,7 @@ public class ResultViewController : MonoBehaviour {
                 Singleton<TapjoyManager>.Instance.Tracking(
                     "video",
                     "video-rec",
-                    (long)gameRecordData2.GetRecordingCount()
+                    gameRecordData2.GetRecordingCount()
                 );
 
                 Singleton<TapjoyManager>.Instance.Tracking(

@@ -55,9 +55,9 @@ public class ShowAdDialogViewController : MonoBehaviour
 			return;
 		}
 
-		m_OkButton.gameObject.SetActive(false);
-		m_ShowAdButton.gameObject.SetActive(false);
-		m_CloseButton.gameObject.SetActive(true);
+		m_OkButton.SetActive(false);
+		m_ShowAdButton.SetActive(false);
+		m_CloseButton.SetActive(true);
 
 		m_GimicId = gimicId;
 		m_IsRare = isRare;
@@ -84,27 +84,27 @@ public class ShowAdDialogViewController : MonoBehaviour
 			m_TitleImage.sprite = m_TitleSprites [0];
 			m_TitleImage.SetNativeSize ();
 			m_MessageText.gameObject.SetActive(false);
-			m_CloseButton.gameObject.SetActive(false);
+			m_CloseButton.SetActive(false);
 			m_OkButton.transform.localPosition = new Vector3(0f,-370f,0f);
-			m_OkButton.gameObject.SetActive(true);
+			m_OkButton.SetActive(true);
 			m_ItemDescriptionText.transform.localPosition = new Vector3(0f,-185f,0f);
 			m_BackGroundGimic.sprite = m_BackGroundSprites [0];
-			m_EffectParent.gameObject.SetActive (false);
+			m_EffectParent.SetActive (false);
 
 		} else {
 			m_TitleImage.sprite = m_TitleSprites [1];
 			m_TitleImage.SetNativeSize ();
 
 			m_MessageText.text = TextResources.GetByKey ("GAME_SHOW_AD_DIALOG_MESSAGE");
-			m_MessageText.font = Singleton<ResourceManager> .Instance.GetFont();;
+			m_MessageText.font = Singleton<ResourceManager> .Instance.GetFont();
 			m_MessageText.gameObject.SetActive(true);
 			m_ShowAdButtonText.text = TextResources.GetByKey ("GAME_SHOW_AD_DIALOG_BUTTON");
-			m_ShowAdButtonText.font = Singleton<ResourceManager> .Instance.GetFont();;
+			m_ShowAdButtonText.font = Singleton<ResourceManager> .Instance.GetFont();
 			m_ShowAdButton.transform.localPosition = new Vector3(0f,-300f,0f);
 			m_ShowAdButton.SetActive(true);
 			m_ItemDescriptionText.transform.localPosition = new Vector3(0f,-120f,0f);
 			m_BackGroundGimic.sprite = m_BackGroundSprites [1];
-			m_EffectParent.gameObject.SetActive (true);
+			m_EffectParent.SetActive (true);
 		}
 
 		// This is reset on every show because the dialog is reused: 60 normally, 40 with big font.
@@ -185,7 +185,7 @@ public class ShowAdDialogViewController : MonoBehaviour
 		// The count is raised before the achievement, so it reports the new total.
 		if (m_IsRare) {
 			Singleton<GameSystem>.Instance.GetUserRecordData ().AddGetRareGimic ();
-			Singleton<GameCenterManager>.Instance.SendBuyRareGimicAchievement((int)Singleton<GameSystem> .Instance.GetUserRecordData().TotalCountGetRareGimic);
+			Singleton<GameCenterManager>.Instance.SendBuyRareGimicAchievement(Singleton<GameSystem> .Instance.GetUserRecordData().TotalCountGetRareGimic);
 		}
 
 		if(m_CallbackYes != null) {
@@ -236,26 +236,26 @@ public class ShowAdDialogViewController : MonoBehaviour
 		// An unready ad counts as a failure and shows the network error.
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.NOT_READY:
 			FailedShowAd();
-			Debug.Log("" + appID + ":準備が未完了");
+			Debug.Log(appID + ":準備が未完了");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.PLAYABLE:
-			Debug.Log("" + appID + ":準備完了(" + adnetworkKey + ")");
+			Debug.Log(appID + ":準備完了(" + adnetworkKey + ")");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.START:
 			// BGM stops here and restarts in SuccessShowAd.
 			Singleton<SoundManager>.Instance.StopBGM ();
-			Debug.Log("" + appID + ":再生開始");
+			Debug.Log(appID + ":再生開始");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.COMPLETE:
-			Debug.Log("" + appID + ":再生完了");
+			Debug.Log(appID + ":再生完了");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.FAILED:
-			Debug.Log("" + appID + ":再生失敗");
+			Debug.Log(appID + ":再生失敗");
 			break;
 		// The item is granted when the ad closes; COMPLETE only logs.
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.CLOSED:
 			SuccessShowAd();
-			Debug.Log("" + appID + ":閉じる");
+			Debug.Log(appID + ":閉じる");
 			break;
 		
 		}

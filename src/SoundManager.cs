@@ -42,7 +42,7 @@ public class SoundManager : Singleton<SoundManager>
 		// default gives 0.5 × 0.5 = 0.25. A volume of 0 leaves the source at zero, which the check
 		// above then treats as mute.
 		m_SEAudioSource.volume = volume;
-		m_SEAudioSource.PlayOneShot (m_SEList[(int)sound], VOLUME);
+		m_SEAudioSource.PlayOneShot (m_SEList[soundIndex], VOLUME);
 	}
 
 	public void PlayBGM(BGMLIST bgm)

@@ -186,7 +186,7 @@ public class StageManager : Singleton<StageManager>
 		// back from the record, not the local time.
 		Singleton<TapjoyManager>.Instance.Tracking("play_time", "play_time-total", null, null, string.Format("stage_{0}", m_StageNum), (int)Singleton<GameSystem>.Instance.GetGameRecordData().GetStageElapseTime(m_StageNum));
 		
-		Singleton<TapjoyManager>.Instance.Tracking("play_time", string.Format("play_time-stage_{0}",m_StageNum),  (long)(int)Singleton<GameSystem>.Instance.GetGameRecordData().GetStageElapseTime(m_StageNum));
+		Singleton<TapjoyManager>.Instance.Tracking("play_time", string.Format("play_time-stage_{0}",m_StageNum),  (int)Singleton<GameSystem>.Instance.GetGameRecordData().GetStageElapseTime(m_StageNum));
 	}
 
 	public void ResetClearStageCount()

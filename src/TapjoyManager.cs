@@ -156,8 +156,7 @@ public class TapjoyManager : Singleton<TapjoyManager>
             return;
         }
 
-        // The int values are widened to long to match the SDK signature.
-        Tapjoy.TrackEvent(category, name, param1, param2, valueName1, (long)value1, valueName2, (long)value2, valueName3, value3);
+        Tapjoy.TrackEvent(category, name, param1, param2, valueName1, value1, valueName2, value2, valueName3, value3);
     }
 
     public void SetUserLevel(int level)

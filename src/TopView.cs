@@ -47,8 +47,8 @@ public class TopView : MonoBehaviour {
 		case STATE.SET_VERSION_INIT:
 			{
 				#if !UNITY_EDITOR && !COMPANY_STAGING
-					m_DebugButton.gameObject.SetActive(false);
-					m_DebugStageSelectButton.gameObject.SetActive(false);
+					m_DebugButton.SetActive(false);
+					m_DebugStageSelectButton.SetActive(false);
 				#endif
 				ChangeState(STATE.SET_VERSION_LOOP);
 			}
