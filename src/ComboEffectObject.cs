@@ -66,10 +66,10 @@ public class ComboEffectObject : MonoBehaviour
 
                 // The angle sweeps 0 to 720 degrees, so the sine swings twice and the scale pulses
                 // between 1.0 and 1.1, dipping below 1 on negative halves.
-                float lerp = Util.Lerp.Linear(m_EffectRatio, 0, 360.0f) * 2.0f;
-                float finalLerp = Mathf.Sin(Mathf.Deg2Rad * lerp);
+                float angle = Util.Lerp.Linear(m_EffectRatio, 0, 360.0f) * 2.0f;
+                float sine = Mathf.Sin(Mathf.Deg2Rad * angle);
 
-                m_ThisTransform.localScale = Util.Lerp.Linear(finalLerp, Vector3.one, Vector3.one * 1.1f);
+                m_ThisTransform.localScale = Util.Lerp.Linear(sine, Vector3.one, Vector3.one * 1.1f);
 
                 break;
         }

@@ -96,10 +96,10 @@ public class ResultHeartObject : MonoBehaviour
 
                 // One cycle maps 0..1 to 0..180 degrees, so the sine rises and falls once. The
                 // scale pulses between m_To and m_To + 0.3, about once a second.
-                float ratio = Lerp.Linear(m_Ratio, 0.0f, 180.0f);
-                float radian = Mathf.Sin(Mathf.Deg2Rad * ratio); 
+                float angle = Lerp.Linear(m_Ratio, 0.0f, 180.0f);
+                float sine = Mathf.Sin(Mathf.Deg2Rad * angle); 
 
-                m_CacheTransform.localScale = Vector3.one * Lerp.Linear(radian, m_To, m_To + 0.3f);
+                m_CacheTransform.localScale = Vector3.one * Lerp.Linear(sine, m_To, m_To + 0.3f);
             }
             break;
         }

@@ -353,11 +353,11 @@ public class ResultViewController : MonoBehaviour {
                 break;
 
             case STATE.SEND_KPI_INIT :
-                GameRecordData gameRecordData2 = Singleton<GameSystem>.Instance.GetGameRecordData();
+                GameRecordData kpiRecordData = Singleton<GameSystem>.Instance.GetGameRecordData();
                 Singleton<TapjoyManager>.Instance.Tracking(
                     "video",
                     "video-rec",
-                    gameRecordData2.GetRecordingCount()
+                    kpiRecordData.GetRecordingCount()
                 );
 
                 Singleton<TapjoyManager>.Instance.Tracking(
@@ -366,12 +366,12 @@ public class ResultViewController : MonoBehaviour {
                     string.Empty,
                     string.Empty,
                     "time",
-                    (int)gameRecordData2.GetFastForwardTime(),
+                    (int)kpiRecordData.GetFastForwardTime(),
                     "count",
-                    gameRecordData2.GetFastForwardCount()
+                    kpiRecordData.GetFastForwardCount()
                 );
 
-                int count = gameRecordData2.GetDeleteGimicCount(101);
+                int count = kpiRecordData.GetDeleteGimicCount(101);
                 // Each item-destroy event is sent only for a nonzero count.
                 if (count != 0) {
                     Singleton<TapjoyManager>.Instance.Tracking(
@@ -383,7 +383,7 @@ public class ResultViewController : MonoBehaviour {
                         count
                     );
                 }
-                count = gameRecordData2.GetDeleteGimicCount(102);
+                count = kpiRecordData.GetDeleteGimicCount(102);
                 if (count != 0) {
                     Singleton<TapjoyManager>.Instance.Tracking(
                         "use_item_destroy",
@@ -394,7 +394,7 @@ public class ResultViewController : MonoBehaviour {
                         count
                     );
                 }
-                count = gameRecordData2.GetDeleteGimicCount(103);
+                count = kpiRecordData.GetDeleteGimicCount(103);
                 if (count != 0) {
                     Singleton<TapjoyManager>.Instance.Tracking(
                         "use_item_destroy",
@@ -405,7 +405,7 @@ public class ResultViewController : MonoBehaviour {
                         count
                     );
                 }
-                count = gameRecordData2.GetDeleteGimicCount(104);
+                count = kpiRecordData.GetDeleteGimicCount(104);
                 if (count != 0) {
                     Singleton<TapjoyManager>.Instance.Tracking(
                         "use_item_destroy",
@@ -556,12 +556,12 @@ public class ResultViewController : MonoBehaviour {
                 // the fallback. Otherwise Admob goes first and Tapjoy is the fallback. If neither
                 // shows in that order, control falls through to the plain fade below.
                 int random = UnityEngine.Random.Range(0, 100);
-                bool isShowTapjoyAD = false;
+                bool isShowAD = false;
                 if (random < 5) {
-                    isShowTapjoyAD = Singleton<TapjoyManager>.Instance.ShowInterstitialPlacement(() => {
+                    isShowAD = Singleton<TapjoyManager>.Instance.ShowInterstitialPlacement(() => {
                         m_IsAdmobShow = true;
                     });
-                    if (isShowTapjoyAD) {
+                    if (isShowAD) {
                         // This is remembered so that a later GotoHome in the same showing skips
                         // the ad logic and only fades. Show resets it.
                         m_IsTapjoyShowInterstitial = true;
@@ -572,18 +572,17 @@ public class ResultViewController : MonoBehaviour {
                     }
                     return;
                 } else {
-                    // isShowTapjoyAD holds the Admob result here as well.
-                    isShowTapjoyAD = Singleton<AdmobManager>.Instance.ShowInterstitial(() => {
+                    isShowAD = Singleton<AdmobManager>.Instance.ShowInterstitial(() => {
                         m_IsAdmobShow = true;
                     });
-                    if (isShowTapjoyAD) {
+                    if (isShowAD) {
                         return;
                     }
 
-                    isShowTapjoyAD = Singleton<TapjoyManager>.Instance.ShowInterstitialPlacement(() => {
+                    isShowAD = Singleton<TapjoyManager>.Instance.ShowInterstitialPlacement(() => {
                         m_IsAdmobShow = true;
                     });
-                    if (isShowTapjoyAD) {
+                    if (isShowAD) {
                         m_IsTapjoyShowInterstitial = true;
                         return;
                     }
@@ -660,23 +659,23 @@ public class ResultViewController : MonoBehaviour {
 
         GameRecordData gameRecordData = Singleton<GameSystem>.Instance.GetGameRecordData();
 
-        int destroyGimicCount = gameRecordData.GetUseGimicTotalCount(101);
-        if (destroyGimicCount >= 100) {
+        int useGimicCount = gameRecordData.GetUseGimicTotalCount(101);
+        if (useGimicCount >= 100) {
             list.Add(5);
         }
 
-        destroyGimicCount = gameRecordData.GetUseGimicTotalCount(102);
-        if (destroyGimicCount >= 30) {
+        useGimicCount = gameRecordData.GetUseGimicTotalCount(102);
+        if (useGimicCount >= 30) {
             list.Add(6);
         }
 
-        destroyGimicCount = gameRecordData.GetUseGimicTotalCount(103);
-        if (destroyGimicCount >= 25) {
+        useGimicCount = gameRecordData.GetUseGimicTotalCount(103);
+        if (useGimicCount >= 25) {
             list.Add(7);
         }
 
-        destroyGimicCount = gameRecordData.GetUseGimicTotalCount(104);
-        if (destroyGimicCount >= 25) {
+        useGimicCount = gameRecordData.GetUseGimicTotalCount(104);
+        if (useGimicCount >= 25) {
             list.Add(8);
         }
 

@@ -17,7 +17,7 @@ public class SoundManager : Singleton<SoundManager>
 
 	private const float VOLUME = 0.5f;
 	private float m_StopTime;
-	private BGMLIST m_BgmList = BGMLIST.NONE;
+	private BGMLIST m_CurrentBGM = BGMLIST.NONE;
 
 	public SoundManager()
 	{
@@ -48,7 +48,7 @@ public class SoundManager : Singleton<SoundManager>
 	public void PlayBGM(BGMLIST bgm)
 	{
 		// 同じBGMを再生しようとしていたら何もしない
-		if(m_BgmList == bgm)
+		if(m_CurrentBGM == bgm)
 		{
 			// BGMのセットは同じだけど、まだ音楽が再生されていなかったら、再生する
 			if(m_BGMAudioSource.isPlaying == false)
@@ -59,7 +59,7 @@ public class SoundManager : Singleton<SoundManager>
 			return;
 		}
 
-		m_BgmList = bgm;
+		m_CurrentBGM = bgm;
 
 		int soundIndex = (int)bgm;
 

@@ -35,8 +35,8 @@ public class TopView : MonoBehaviour {
 			if(Singleton<FadeManager>.Instance.IsFade() == true) { return; }
 			if(Singleton<LoadingManager>.Instance.IsShow() == true) { return; }
 
-			var termsMessage = MasterData.TextResources.GetByKey("ANDROID_BACK_KEY_GAME_QUIT_MESSAGE");
-			Singleton<DialogManager>.Instance.MessageDialogViewController.ShowOneButtonDialog(termsMessage, ()=>{
+			var quitMessage = MasterData.TextResources.GetByKey("ANDROID_BACK_KEY_GAME_QUIT_MESSAGE");
+			Singleton<DialogManager>.Instance.MessageDialogViewController.ShowOneButtonDialog(quitMessage, ()=>{
 				Application.Quit();
 			});
 		});
@@ -73,7 +73,7 @@ public class TopView : MonoBehaviour {
 			{
 				//●End...ViewController
 				Singleton<ViewControllerManager>.Instance.TopButtonViewController.Init(StartStage);
-				Singleton<ViewControllerManager>.Instance.TopJewelVeiwController.Init();
+				Singleton<ViewControllerManager>.Instance.TopJewelViewController.Init();
 				Singleton<ViewControllerManager>.Instance.TopBackGroundViewController.Init();
 				Singleton<ViewControllerManager>.Instance.TopBonusBoxViewController.Init();
 				Singleton<ViewControllerManager>.Instance.TopRankViewController.Init();

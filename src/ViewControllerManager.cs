@@ -79,6 +79,6 @@ public class ViewControllerManager : Singleton<ViewControllerManager> {
 	public TopButtonViewController TopButtonViewController { get { return m_TopButtonViewController; } }
 	public TopHighScoreViewController TopHighScoreViewController { get { return m_TopHighScoreViewController; } }
 	// The callers spell this one "Veiw".
-	public TopJewelViewController TopJewelVeiwController { get { return m_TopJewelViewController; } }
+	public TopJewelViewController TopJewelViewController { get { return m_TopJewelViewController; } }
 	public TopRankViewController TopRankViewController { get { return m_TopRankViewController; } }
 }
