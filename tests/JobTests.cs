@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One happy path per job of GAPS.md section 6, driven as GameMain and the player drive the game.
+/// One happy path per job, driven as GameMain and the player drive the game.
 /// </summary>
 public class JobTests
 {
