@@ -53,7 +53,6 @@ namespace UnityEngine
 
 		// Always a RectTransform.
 		public Transform transform { get { return m_Transform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
 
 		public bool activeInHierarchy {
